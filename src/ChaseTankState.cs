@@ -1,0 +1,7 @@
+public enum ChaseTankState
+{
+    Wandering,
+    Shooting,
+    Chasing,
+    SpawningFromBase
+}

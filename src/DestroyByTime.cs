@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyByTime : MonoBehaviour
+{
+    public float TimeToDestroy = 1f;
+
+    void Start()
+    {
+        Destroy(gameObject, TimeToDestroy);
+    }
+}

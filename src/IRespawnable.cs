@@ -1,0 +1,4 @@
+public interface IRespawnable
+{
+    void Respawn();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerController : Vehicle
+{
+    public Quaternion lastClickDirection;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class PlayerTank_object
+{
+    public TankEntity Entity;
+}

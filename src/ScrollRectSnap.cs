@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ScrollRectSnap : MonoBehaviour
+{
+    public RectTransform panel;
+    public List<RectTransform> items = new List<RectTransform>();
+}
