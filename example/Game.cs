@@ -17,6 +17,7 @@ public static class Game
     public static void Boot()
     {
         Host.Reset();
+        I2.Loc.LocalizationManager.CurrentLanguage = "English";
         GameManager.SelectedTank = null;
         GameManager.SelectedLevel = null;
         GameManager.progress = 0;
