@@ -29,7 +29,7 @@ public class Ballistic
 	{
 		float horizontalSpeed = velocity * Mathf.Cos(angle * Mathf.PI / 180f);
 		float time = distance / horizontalSpeed;
-		return velocity * Mathf.Sin(angle * Mathf.PI / 180f) * time - 0.5f * Physics.gravity.y * time * time;
+		return velocity * Mathf.Sin(angle * Mathf.PI / 180f) * time - 0.5f * Mathf.Abs(Physics.gravity.y) * time * time;
 	}
 
 	public static float BallisticHeightByTime(float angle, float velocity, float time)

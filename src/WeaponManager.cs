@@ -232,14 +232,13 @@ public class WeaponManager : MonoBehaviour
         Click = true;
     }
 
-    void Update()
-    {
-        if (typeShoot == TypeSohot.multiShot)
-            OnClick();
-    }
-
     void FixedUpdate()
     {
+        // Read before firing, so that a touch's first frame, the only one where it has Began, can
+        // start the fire.
+        if (typeShoot == TypeSohot.multiShot)
+            OnClick();
+
         if (trunks.Count != 0)
         {
             foreach (trunk item in trunks)
