@@ -17,11 +17,6 @@ public class BattleTests
         return GamemodeManager.Player;
     }
 
-    static T Enemy<T>(string name) where T : Component
-    {
-        return Play.Get<T>(name);
-    }
-
     static int Rounds()
     {
         ViewObject view = InputManager.i.ammoView;
@@ -47,7 +42,7 @@ public class BattleTests
         Assert.IsType<GamemodeDestroyBase>(GamemodeManager.CurrentGamemode);
         Assert.Equal(2, GamemodeManager.DestroingObjectsCount);
         Assert.False(Play.Find("DestroyAllEnemies").activeSelf);
-        ChaseTank tank = Enemy<ChaseTank>("BaseTank1");
+        ChaseTank tank = Play.Get<ChaseTank>("BaseTank1");
         Assert.Equal(ChaseTankState.SpawningFromBase, tank._state);
         Play.Do("wait 1.5");
         Assert.InRange(tank.transform.position.z, 11.5f, 12.5f);
@@ -61,7 +56,7 @@ public class BattleTests
     public void EnemiesWanderShootTheNearestVisibleEnemyThenChase()
     {
         PlayerController player = Level(1);
-        ChaseTank tank = Enemy<ChaseTank>("Enemy1");
+        ChaseTank tank = Play.Get<ChaseTank>("Enemy1");
         Play.Do("wait 0.2");
         Assert.Equal(ChaseTankState.Wandering, tank._state);
         Assert.IsType<RandomPath>(tank.path);
@@ -82,7 +77,7 @@ public class BattleTests
         Assert.InRange((tank.path.vectorPath[1] - seen).magnitude, 0, 3);
         Play.Do("wait 1");
         Assert.Equal(ChaseTankState.Wandering, tank._state);
-        Assert.Equal(ChaseTankState.Wandering, Enemy<ChaseTank>("Turret1")._state);
+        Assert.Equal(ChaseTankState.Wandering, Play.Get<ChaseTank>("Turret1")._state);
     }
 
     [Fact]
@@ -90,7 +85,7 @@ public class BattleTests
     {
         PlayerController player = Level(1);
         player.tag = "Untagged";
-        ChaseTank tank = Enemy<ChaseTank>("Enemy1");
+        ChaseTank tank = Play.Get<ChaseTank>("Enemy1");
         tank.speed = 0;
         tank.transform.position = new Vector3(6, 0, -5);
         tank.transform.rotation = Quaternion.identity;
@@ -98,7 +93,7 @@ public class BattleTests
         Assert.Same(Play.Find("Crate").transform, tank._target);
         Assert.Equal(ChaseTankState.Shooting, tank._state);
 
-        tank = Enemy<ChaseTank>("Enemy2");
+        tank = Play.Get<ChaseTank>("Enemy2");
         tank.speed = 0;
         tank.rigid.velocity = Vector3.zero;
         Path path = tank.path;
@@ -111,7 +106,7 @@ public class BattleTests
     {
         PlayerController player = Level(1);
         player.tag = "Untagged";
-        ChaseTank tank = Enemy<ChaseTank>("Enemy1");
+        ChaseTank tank = Play.Get<ChaseTank>("Enemy1");
         Play.Do("wait 1");
         Vector3 end = tank.path.vectorPath[1];
         float distance = (end - tank.transform.position).magnitude;
