@@ -54,14 +54,10 @@ public class VictoryTests
     }
 
     [Fact]
-    public void SkipCreditsOnceWhenTheInterstitialFailsToLoad()
+    public void SkipCreditsEachWinOnceWhenTheInterstitialFailsToLoad()
     {
         Play.Start("level1");
-        foreach (ChaseTank enemy in Object.FindObjectsOfType<ChaseTank>())
-            enemy.Damage(5);
-        // Won before the enemies' first volley: all lives left, 40 + 40 + 40.
-        Play.Do("wait 6");
-        Assert.Equal("120", Play.Text("Total"));
+        WinAtOnce();
         Assert.Equal("240", Play.Text("Bonus"));
 
         Play.Do("click Skip");
@@ -74,6 +70,23 @@ public class VictoryTests
         Play.Do("wait 1");
         Assert.Equal(420, GameManager.Moneys);
         Assert.Equal("240", Play.Text("Total"));
+
+        // A second win in the same run: its Skip credits again, after the failed loads above.
+        Play.Do("click OK", "wait 3");
+        Commands.Load("level1");
+        WinAtOnce();
+        Play.Do("click Skip");
+        Assert.Equal(540, GameManager.Moneys);
+        Assert.Equal("540", Play.Text("WinMoney"));
+    }
+
+    static void WinAtOnce()
+    {
+        foreach (ChaseTank enemy in Object.FindObjectsOfType<ChaseTank>())
+            enemy.Damage(5);
+        // Won before the enemies' first volley: all lives left, 40 + 40 + 40.
+        Play.Do("wait 6");
+        Assert.Equal("120", Play.Text("Total"));
     }
 
     [Fact]

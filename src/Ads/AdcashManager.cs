@@ -76,8 +76,9 @@ public class AdcashManager : MonoBehaviour
         }
 
         void iBanner_AdFailedToLoad(object sender, AdFailedToLoadEventArgs e)	{
-		// The queued show flag is kept after a failure, so a later successful load still shows the
-		// ad.
+		// A failed load ends the loading; the queued show flag is kept, so a later successful load
+		// still shows the ad.
+		iBannerIsLoading = false;
 		if (OnAdFailedToLoad != null) OnAdFailedToLoad ();
         }
 
