@@ -28,7 +28,7 @@ public static class Commands
             if (!go && !button)
                 Console.WriteLine("No active object named " + a[1]);
             if (button)
-                button.onClick.Invoke();
+                Host.Try(button.onClick.Invoke);
             else if (go)
                 Console.WriteLine("No button on " + a[1]);
             Host.Step();

@@ -109,7 +109,7 @@ public static class Game
             weapon.AmmoMax = ammo;
             for (int i = 0; i < guns; i++)
             {
-                GunBase gun = Add<GunBase>("Gun" + (i + 1), turret.transform, new Vector3(0.4f * i - 0.2f * (guns - 1), 0, 1));
+                GunBase gun = Add<GunBase>("Cannon" + (i + 1), turret.transform, new Vector3(0.4f * i - 0.2f * (guns - 1), 0, 1));
                 gun.Damage = damage;
                 gun.Speed = rate;
                 gun.IsRicochet = guns > 1;

@@ -32,13 +32,14 @@ public class InputManager : MonoBehaviour
     }
 
     /// <summary>
-    /// From now on the player's shots come from gun n alone.
+    /// From now on the player's shots come from gun n alone; a gun that the tank lacks changes nothing.
     /// </summary>
     public void SelectGun(int n)
     {
         WeaponManager weapon = GamemodeManager.Player.Weapon;
         if (_guns == null)
             _guns = new List<GunBase>(weapon.guns);
-        weapon.guns = new List<GunBase> { _guns[n] };
+        if (n < _guns.Count)
+            weapon.guns = new List<GunBase> { _guns[n] };
     }
 }

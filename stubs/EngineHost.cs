@@ -194,8 +194,8 @@ public static class Host
             Try(() => { if (m.Invoke(c, n == 0 ? null : new[] { arg }) is IEnumerator e && c is MonoBehaviour b) b.StartCoroutine(e); });
     }
 
-    // Exceptions are printed and the frame goes on, as in Unity.
-    static void Try(Action a)
+    // Exceptions are printed and the frame goes on, as in Unity (its event system's clicks too).
+    public static void Try(Action a)
     {
         try
         {

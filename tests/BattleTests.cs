@@ -198,7 +198,7 @@ public class BattleTests
     {
         PlayerController player = Level(1, 1);
         WeaponManager weapon = player.Weapon;
-        GunBase gun2 = weapon.guns[1];
+        GunBase gun1 = weapon.guns[0], gun2 = weapon.guns[1];
         Play.Do("wait 1.2", "click Gun2");
         Assert.Equal(2, weapon.guns.Count);
         Play.Do("tap Enemy1", "wait 0.6");
@@ -211,6 +211,15 @@ public class BattleTests
         Assert.Equal(new[] { gun2 }, weapon.guns);
         Play.Do("tap Enemy1", "wait 0.1");
         Assert.Equal(2, weapon.Ammo);
+        Play.Do("click Weapons", "wait 0.3", "click Gun1");
+        Assert.Equal(new[] { gun1 }, weapon.guns);
+
+        // The scout has one gun: the menu's second slot leaves it as it is and hides the menu.
+        weapon = Level(1).Weapon;
+        GunBase[] guns = weapon.guns.ToArray();
+        Play.Do("click Weapons", "wait 0.3", "click Gun2", "wait 0.5");
+        Assert.Equal(guns, weapon.guns);
+        Assert.False(Play.Get<Image>("WeaponMenu").enabled);
     }
 
     [Fact]
