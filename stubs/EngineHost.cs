@@ -421,7 +421,6 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float fixedDeltaTime { get; set; } = 0.02f;
     public static int frameCount { get; internal set; }
-    public static float realtimeSinceStartup => time;
 }
 
 public static partial class Application
@@ -429,7 +428,6 @@ public static partial class Application
     public static string loadedLevelName { get; internal set; } = "";
     public static void LoadLevel(string name) => Host.Request(name);
     public static void LoadLevel(int index) => Host.Request(index);
-    public static void Quit() { }
 }
 
 public class YieldInstruction { }

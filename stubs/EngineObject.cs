@@ -14,7 +14,6 @@ public class Object
     internal bool destroyed;
 
     public virtual string name { get => _name; set => _name = value; }
-    public int GetInstanceID() => id;
     public override string ToString() => name;
     public override bool Equals(object o) => ReferenceEquals(this, o);
     public override int GetHashCode() => id;
@@ -40,8 +39,6 @@ public class Object
 
     public static T FindObjectOfType<T>() where T : class => Host.All<T>().FirstOrDefault();
     public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : class => Host.All<T>(includeInactive).ToArray();
-    public static Object Instantiate(Object original) => Host.Clone(original, null, default);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
     public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, default);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation);
 }
@@ -103,7 +100,6 @@ public sealed class GameObject : Object
     }
 
     public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
-    public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
     public T GetComponentInChildren<T>(bool includeInactive = false) => Below<T>(includeInactive).FirstOrDefault();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Below<T>(includeInactive).ToArray();
 
@@ -142,8 +138,6 @@ public class Component : Object
     public string tag { get => go.tag; set => go.tag = value; }
     public bool CompareTag(string t) => go.tag == t;
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type t) => go.GetComponent(t);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -193,12 +187,5 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     public Coroutine StartCoroutine(IEnumerator routine) => Host.Begin(this, routine);
-    public void StopCoroutine(IEnumerator routine) => Host.Stop(this, routine);
     public void StopAllCoroutines() => Host.Stop(this, null);
-
-    public void StopCoroutine(Coroutine routine)
-    {
-        if (routine != null)
-            routine.done = true;
-    }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum Space { World, Self }
+public enum Space { Self }
 
 // World pose = parent pose * local pose (position scaled by the parent's scale, then rotated).
 public class Transform : Component, IEnumerable
@@ -20,11 +20,8 @@ public class Transform : Component, IEnumerable
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 position { get => p is null ? lp : p.TransformPoint(lp); set => lp = p is null ? value : p.InverseTransformPoint(value); }
     public Quaternion rotation { get => p is null ? lr : p.rotation * lr; set => lr = p is null ? value : Quaternion.Inverse(p.rotation) * value; }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => p is null ? ls : Vector3.Scale(p.lossyScale, ls);
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
     public Transform parent { get => p; set => SetParent(value); }
     public int childCount => ch.Count;
     public Transform GetChild(int index) => ch[index];

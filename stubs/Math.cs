@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): plain math types so the game's scripts run outside Unity.
 using System;
-using System.Linq;
 using M = System.MathF;
 #pragma warning disable CS0660, CS0661 // == without Equals, as needed
 
@@ -13,19 +12,10 @@ public struct Vector2
     public static Vector2 zero => new(0, 0);
     public static Vector2 one => new(1, 1);
     public static Vector2 up => new(0, 1);
-    public float sqrMagnitude => x * x + y * y;
-    public float magnitude => M.Sqrt(sqrMagnitude);
-    public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
     public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
-    public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
     public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
 }
 
@@ -37,30 +27,19 @@ public struct Vector3
     public static Vector3 zero => new(0, 0);
     public static Vector3 one => new(1, 1, 1);
     public static Vector3 up => new(0, 1);
-    public static Vector3 down => new(0, -1);
     public static Vector3 forward => new(0, 0, 1);
-    public static Vector3 back => new(0, 0, -1);
     public static Vector3 right => new(1, 0);
-    public static Vector3 left => new(-1, 0);
     public float sqrMagnitude => Dot(this, this);
     public float magnitude => M.Sqrt(sqrMagnitude);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-    public void Normalize() => this = normalized;
     public static float SqrMagnitude(Vector3 v) => v.sqrMagnitude;
-    public static float Magnitude(Vector3 v) => v.magnitude;
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-    public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
-    {
-        float m = Distance(a, b);
-        return m <= maxDelta || m == 0 ? b : a + (b - a) / m * maxDelta;
-    }
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => a * -1;
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
@@ -132,18 +111,6 @@ public struct Quaternion
         return Sum(a.Scaled(M.Sin((1 - t) * th) / sn), b.Scaled(M.Sin(t * th) / sn)).Normalized();
     }
 
-    public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-    {
-        float a = Angle(from, to);
-        return a <= maxDegreesDelta ? to : Slerp(from, to, maxDegreesDelta / a);
-    }
-
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = M.Abs(Dot(a, b));
-        return d > 0.999999f ? 0 : M.Acos(d) * 2 * Mathf.Rad2Deg;
-    }
-
     public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new(
@@ -158,36 +125,19 @@ public struct Quaternion
         var t = 2 * Vector3.Cross(u, v);
         return v + q.w * t + Vector3.Cross(u, t);
     }
-
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 }
 
 public static class Mathf
 {
-    public const float PI = M.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
+    public const float PI = M.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity;
     public static float Abs(float f) => M.Abs(f);
-    public static int Abs(int i) => Math.Abs(i);
     public static float Sin(float f) => M.Sin(f);
     public static float Cos(float f) => M.Cos(f);
     public static float Tan(float f) => M.Tan(f);
     public static float Atan(float f) => M.Atan(f);
-    public static float Atan2(float y, float x) => M.Atan2(y, x);
-    public static float Asin(float f) => M.Asin(f);
     public static float Sqrt(float f) => M.Sqrt(f);
-    public static float Pow(float f, float p) => M.Pow(f, p);
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Min(params float[] v) => v.Min();
-    public static int Min(params int[] v) => v.Min();
-    public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Max(params float[] v) => v.Max();
-    public static int Max(params int[] v) => v.Max();
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0, 1);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float MoveTowards(float a, float b, float maxDelta) => Abs(b - a) <= maxDelta ? b : a + Sign(b - a) * maxDelta;
     public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
     public static float MoveTowardsAngle(float a, float b, float maxDelta)
@@ -197,13 +147,8 @@ public static class Mathf
     }
     public static float Repeat(float t, float length) => Clamp(t - M.Floor(t / length) * length, 0, length);
     public static float Sign(float f) => f >= 0 ? 1 : -1;
-    public static float Round(float f) => M.Round(f);
-    public static float Floor(float f) => M.Floor(f);
-    public static float Ceil(float f) => M.Ceiling(f);
-    public static int RoundToInt(float f) => (int)M.Round(f);
     public static int FloorToInt(float f) => (int)M.Floor(f);
     public static int CeilToInt(float f) => (int)M.Ceiling(f);
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
 }
 
 public struct Color
@@ -211,14 +156,7 @@ public struct Color
     public float r, g, b, a;
     public Color(float r, float g, float b, float a = 1) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
     public static Color white => new(1, 1, 1);
-    public static Color black => new(0, 0, 0);
     public static Color grey => new(0.5f, 0.5f, 0.5f);
-    public static Color gray => grey;
-    public static Color red => new(1, 0, 0);
-    public static Color green => new(0, 1, 0);
-    public static Color clear => new(0, 0, 0, 0);
-    public static bool operator ==(Color x, Color y) => M.Abs(x.r - y.r) + M.Abs(x.g - y.g) + M.Abs(x.b - y.b) + M.Abs(x.a - y.a) < 1e-5f;
-    public static bool operator !=(Color x, Color y) => !(x == y);
     public override string ToString() => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
 }
 
@@ -226,21 +164,15 @@ public struct Rect
 {
     public float x, y, width, height;
     public Rect(float x, float y, float w, float h) => (this.x, this.y, width, height) = (x, y, w, h);
-    public float xMin => x;
-    public float yMin => y;
     public float xMax => x + width;
     public float yMax => y + height;
-    public Vector2 center => new(x + width / 2, y + height / 2);
-    public Vector2 size => new(width, height);
     public bool Contains(Vector2 p) => p.x >= x && p.x < xMax && p.y >= y && p.y < yMax;
-    public bool Contains(Vector3 p) => Contains((Vector2)p);
 }
 
 public struct Bounds
 {
     public Vector3 center, extents;
     public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-    public Vector3 size { get => extents * 2; set => extents = value / 2; }
     public Vector3 min => center - extents;
     public Vector3 max => center + extents;
     public bool Contains(Vector3 p) => Intersects(new Bounds(p, Vector3.zero));
@@ -279,7 +211,6 @@ public struct Ray
 {
     public Vector3 origin, direction;
     public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-    public Vector3 GetPoint(float d) => origin + direction * d;
 }
 
 public static class Random
@@ -288,11 +219,4 @@ public static class Random
     public static void InitState(int seed) => rng = new System.Random(seed);
     public static float value => rng.Next(0x1000001) / 16777216f; // [0, 1] inclusive
     public static float Range(float min, float max) => min + (max - min) * value;
-    public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
-    public static Vector2 insideUnitCircle => ((Vector2)onUnitSphere).normalized * M.Sqrt(value);
-    public static Vector3 onUnitSphere
-    {
-        get { float z = value * 2 - 1, a = value * 2 * M.PI, r = M.Sqrt(1 - z * z); return new(r * M.Cos(a), r * M.Sin(a), z); }
-    }
-    public static Vector3 insideUnitSphere => onUnitSphere * M.Cbrt(value);
 }

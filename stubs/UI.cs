@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         UnityAction calls;
 
         public void AddListener(UnityAction call) => calls += call;
-        public void RemoveListener(UnityAction call) => calls -= call;
         public void RemoveAllListeners() => calls = null;
         public void Invoke() => calls?.Invoke();
     }
@@ -29,7 +28,7 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.SocialPlatforms
 {
     // Placeholder only, so `using UnityEngine.SocialPlatforms;` compiles.
-    public enum UserScope { Global, FriendsOnly }
+    public enum UserScope { }
 }
 
 namespace UnityEngine.UI

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log }
 
     public static partial class Application
     {
@@ -17,7 +17,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log, "");
-        public static void LogWarning(object message) => Write(message, LogType.Warning, "Warning: ");
         public static void LogError(object message) => Write(message, LogType.Error, "Error: ");
 
         static void Write(object message, LogType type, string prefix)
@@ -35,15 +34,8 @@ namespace UnityEngine
 
         static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
         public static void SetString(string key, string value) => values[key] = value;
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Resources
@@ -69,7 +61,6 @@ namespace UnityEngine
     // Materials are not copied per renderer (Unity's `material` getter would make an instance).
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] materials = new Material[0];
 
         public Material material

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
     public struct RaycastHit
     {
@@ -38,12 +38,12 @@ namespace UnityEngine
     }
 
     [System.Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
+    public enum RigidbodyConstraints { FreezePositionY = 4 }
 
     public class Rigidbody : Component
     {
         public float mass = 1, drag;
-        public bool isKinematic, useGravity = true;
+        public bool isKinematic;
         public Vector3 velocity;
         public RigidbodyConstraints constraints;
         internal Vector3 acceleration;

@@ -42,15 +42,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
         public static Resolution currentResolution => new Resolution { width = width, height = height };
-
-        public static void SetResolution(int w, int h, bool fullscreen)
-        {
-            width = w;
-            height = h;
-        }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -69,7 +63,6 @@ namespace UnityEngine
         static Vector2 last;
 
         public static Touch[] touches { get; private set; } = none;
-        public static int touchCount => touches.Length;
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
