@@ -250,10 +250,10 @@ public static class Host
         return co;
     }
 
-    internal static void Stop(MonoBehaviour m, IEnumerator e)
+    internal static void Stop(MonoBehaviour m)
     {
         foreach (var co in routines)
-            if (ReferenceEquals(co.owner, m) && (e == null || co.e == e))
+            if (ReferenceEquals(co.owner, m))
                 co.done = true;
     }
 

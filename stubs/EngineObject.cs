@@ -187,5 +187,5 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     public Coroutine StartCoroutine(IEnumerator routine) => Host.Begin(this, routine);
-    public void StopAllCoroutines() => Host.Stop(this, null);
+    public void StopAllCoroutines() => Host.Stop(this);
 }

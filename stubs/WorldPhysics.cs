@@ -57,7 +57,6 @@ namespace UnityEngine
                 case ForceMode.Force: acceleration += force / mass; break;
                 case ForceMode.Acceleration: acceleration += force; break;
                 case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
             }
         }
     }
