@@ -33,12 +33,9 @@ public class ChaseTank : Vehicle
 			{
 				Ray ray = new Ray(this.myColl.bounds.center, this.tr.forward);
 				RaycastHit raycastHit;
-				if (Physics.SphereCast(ray, 1f, out raycastHit, 2f))
+				if (Physics.SphereCast(ray, 1f, out raycastHit, 2f) && raycastHit.collider.tag == "trash")
 				{
-					if (raycastHit.collider.tag == "trash")
-					{
-						this._target = raycastHit.transform;
-					}
+					this._target = raycastHit.transform;
 				}
 				else
 				{

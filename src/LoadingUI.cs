@@ -71,10 +71,15 @@ public class LoadingUI : MonoBehaviour
 
     }
     /// <summary>
-    /// Does nothing until Start has cached the animator, so a call made before Start is dropped.
+    /// May run before Start, as when an inactive panel is shown for it, so the animator is fetched
+    /// here if not yet cached.
     /// </summary>
     public void LoadSceneByName(string sceneName)
     {
+        if (_animator == null)
+        {
+            _animator = GetComponent<Animator>();
+        }
 		if (_animator != null)
 		{
 			Show();

@@ -117,8 +117,9 @@ public class ScreenManager : MonoBehaviour
 
 			yield return new WaitForEndOfFrame();
 		}
-		// The panel is deactivated only if it stayed closed.
-		if (closeAfterTransition)
+		// The panel is deactivated only if it stayed closed, even when it was reopened after the last
+		// check.
+		if (closeAfterTransition && !anim.GetBool(m_OpenParameterId))
 			anim.gameObject.SetActive(false);
 	}
 }

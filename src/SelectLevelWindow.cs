@@ -68,7 +68,7 @@ public class SelectLevelWindow : MonoBehaviour {
     void SetupLimiters()
     {
         int drawlerCount = LevelsContainer.CountLevelsAll + 1;
-        GetComponent<SelectLevelCamera>().limiterPosX = new Vector2(drawlerOffset / 2, _groundCreatorCursor - (groundWidth / 2));
+        GetComponent<SelectLevelCamera>().limiterPosX = new Vector2(drawlerOffset / 2, _groundCreatorCursor + (groundWidth / 2));
         
     }
 

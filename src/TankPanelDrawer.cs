@@ -77,7 +77,7 @@ public class TankPanelDrawer : MonoBehaviour
 
     void Unlock()
     {
-        Locked.SetActive(true);
+        TankName.enabled = true;
         Locked.SetActive(false);
         TankName.text = te.Name;
         TankImage.sprite = te.GetImage();

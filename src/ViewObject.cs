@@ -47,9 +47,10 @@ public class ViewObject : MonoBehaviour
             images.Add(gm.GetComponent<UnityEngine.UI.Image>());
         }
         // Marks every new icon as filled so that Set(0) walks all of them back to inactive and
-        // leaves value at -1.
+        // leaves value at -1. An empty row skips it, as Set would only build the row again.
         value = images.Count - 1;
-        Set(0);
+        if (images.Count > 0)
+            Set(0);
     }
     /// <summary>
     /// Spacing applies at once. Height and width only affect icons built by a later Init.

@@ -32,6 +32,10 @@ public class BattleTests
         // The ammo view holds a round per icon, empty until the first reload.
         Assert.Equal(5, InputManager.i.ammoView.transform.childCount);
         Assert.Equal(0, Rounds());
+        // A weapon with no rounds gets an empty row.
+        InputManager.i.ammoView.Init(0);
+        Play.Do("wait 0.02");
+        Assert.Equal(0, InputManager.i.ammoView.transform.childCount);
         Assert.Equal(6f, GamemodeManager.PlayersLifeMax);
         Assert.IsNotType<GamemodeDestroyBase>(GamemodeManager.CurrentGamemode);
         Assert.Equal(3, GamemodeManager.DestroingObjectsCount);
@@ -97,6 +101,13 @@ public class BattleTests
         tank.speed = 0;
         tank.rigid.velocity = Vector3.zero;
         Path path = tank.path;
+        Play.Do("wait 0.7");
+        Assert.NotSame(path, tank.path);
+        // Against a tank or a wall it drops its path too.
+        tank.transform.position = new Vector3(0, 0, 11);
+        tank.transform.rotation = Quaternion.identity;
+        Play.Do("wait 0.2");
+        path = tank.path;
         Play.Do("wait 0.7");
         Assert.NotSame(path, tank.path);
     }

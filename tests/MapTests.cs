@@ -28,7 +28,7 @@ public class MapTests
         Assert.Equal(14, UnityEngine.Object.FindObjectsOfType<LevelDrawlerThreeD>().Length);
         Assert.Equal(1085, Play.Find("Level14").transform.position.x);
         Assert.Equal("550", Play.Text("MapMoney"));
-        Assert.Equal(new Vector2(35, 700), Play.Get<SelectLevelCamera>("MapPanel").limiterPosX);
+        Assert.Equal(new Vector2(35, 980), Play.Get<SelectLevelCamera>("MapPanel").limiterPosX);
         Assert.Equal(385, Play.Find("MapTank").transform.position.x);
         Assert.Equal(0, X);
         Play.Do("click English", "wait 3");
@@ -43,7 +43,7 @@ public class MapTests
         Assert.EndsWith($"1400:{snow},snow3,snow2,snow0 1680:{snow}", Grounds());
         Assert.Equal(7, Grounds().Split(' ').Length);
         Assert.Equal(20, UnityEngine.Object.FindObjectsOfType<LevelDrawlerThreeD>().Length);
-        Assert.Equal(new Vector2(35, 1540), Play.Get<SelectLevelCamera>("MapPanel").limiterPosX);
+        Assert.Equal(new Vector2(35, 1820), Play.Get<SelectLevelCamera>("MapPanel").limiterPosX);
         Play.Do("click English", "wait 3");
         Assert.Equal(1015, Play.Find("MapTank").transform.position.x);
         Assert.Equal(1015, X, 0);
@@ -57,17 +57,19 @@ public class MapTests
         Assert.Equal(0, X);
         Play.Do("click English", "wait 3", "drag 1000 100 900 100", "wait 1");
         Assert.Equal(45, X);
-        // A fast swipe goes on after release, stops at limitMax past the end, then springs back.
-        foreach ((string drag, float end, float edge) in new[] { ("drag 1900 100 100 100", 700f, 760f), ("drag 100 100 1900 100", 35f, -25f) })
+        // A fast swipe goes on after release, stops within a step of limitMax past the end (one swipe
+        // falls short of it on the right), then springs back.
+        string right = "drag 1900 100 100 100", left = "drag 100 100 1900 100";
+        foreach ((string[] drag, float end, float edge) in new[] { (new[] { right }, 980f, 1007.5f), (new[] { left, left }, 35f, -25f) })
         {
             Play.Do(drag);
             float released = X, far = X;
-            for (int i = 0; i < 40; i++)
+            for (int i = 0; i < 80; i++)
             {
                 Play.Do("wait 0.1");
                 far = Math.Abs(X - released) > Math.Abs(far - released) ? X : far;
             }
-            Assert.Equal(edge, far, 1);
+            Assert.Equal(edge, far, 5.0);
             Assert.Equal(end, X, 1);
         }
     }

@@ -53,6 +53,11 @@ public class MenuTests
         Assert.True(map.gameObject.activeSelf);
         Assert.False(Play.Find("Shop").activeSelf);
         Assert.Empty(screens.m_Backlist);
+        // Closed and reopened within one frame: the reopened panel stays.
+        screens.OpenPanel(Play.Get<Animator>("Shop"));
+        screens.OpenLast();
+        Play.Do("wait 0.1");
+        Assert.True(map.gameObject.activeSelf);
 
         Transform left = Play.Find("CurtainLeft").transform, right = Play.Find("CurtainRight").transform;
         Play.Do("click Levels");
@@ -79,6 +84,20 @@ public class MenuTests
         Assert.Same(menu, MainMenuController.i);
         Play.Do("wait 0.2");
         Assert.NotSame(menu, MainMenuController.i);
+    }
+
+    [Fact]
+    public void AHiddenLoadingPanelShownForALevelLoadsIt()
+    {
+        Game.Boot();
+        Host.LoadScene("menu");
+        GameObject panel = Play.Find("Loading");
+        panel.SetActive(false);
+        panel.GetComponent<LoadingUI>().IsAutoStart = false;
+        Play.Do("wait 0.1");
+        LevelsContainer.I.LoadLevel(1, 1);
+        Play.Do("wait 1");
+        Assert.Equal("level1", Application.loadedLevelName);
     }
 
     [Fact]

@@ -27,6 +27,13 @@ public class TankChoiceTests
         Assert.Equal("Hunter1", hunter.TankImage.sprite.name);
         Assert.Equal(310, ((RectTransform)hunter.transform).anchoredPosition.x);
         Assert.Equal(new[] { true, false, false }, hunter.TankLevel.Marks.Select(m => m.activeSelf));
+        // A tile redrawn locked shows its tank's name again once the progress reaches it.
+        GameManager.progress = 0;
+        Play.Do("click Hunter");
+        Assert.False(hunter.TankName.enabled);
+        GameManager.progress = 2;
+        Play.Do("click Scout");
+        Assert.True(hunter.TankName.enabled);
     }
 
     [Fact]
