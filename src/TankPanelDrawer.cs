@@ -78,6 +78,7 @@ public class TankPanelDrawer : MonoBehaviour
     void Unlock()
     {
         TankName.enabled = true;
+        Locked.SetActive(true);
         Locked.SetActive(false);
         TankName.text = te.Name;
         TankImage.sprite = te.GetImage();
