@@ -26,8 +26,8 @@ public static class Game
         GameManager.Moneys = StartMoneys;
         Truck = new Material("truck_tracks");
         Explosion = Host.Prefab(() => new GameObject("Explosion"));
-        Enemy = Tank("Enemy", false, 3, 4, 1, 1, 0.5f, 3, WeaponManager.TypeSohot.oneShot);
-        EnemyTurret = Tank("EnemyTurret", false, 4, 0, 1, 1, 0.5f, 3, WeaponManager.TypeSohot.oneShot);
+        Enemy = Tank("Enemy", false, 3, 4, 1, 1, 0.5f, 3, WeaponManager.TypeShoot.oneShot);
+        EnemyTurret = Tank("EnemyTurret", false, 4, 0, 1, 1, 0.5f, 3, WeaponManager.TypeShoot.oneShot);
 
         Zones = new List<LevelsContainer.Zone>();
         string[] zoneNames = { "Sands", "Frost" };
@@ -53,9 +53,9 @@ public static class Game
         PlayerTank_all tanks = new GameObject("Tanks").AddComponent<PlayerTank_all>();
         tanks.Tanks = new[]
         {
-            Player(0, "Scout", new[] { 0, 100, 250 }, new[] { 0, 1, 2 }, 1, WeaponManager.TypeSohot.oneShot),
-            Player(1, "Hunter", new[] { 0, 200, 400 }, new[] { 2, 3, 4 }, 2, WeaponManager.TypeSohot.oneShot),
-            Player(2, "Storm", new[] { 0, 500 }, new[] { 5, 6 }, 2, WeaponManager.TypeSohot.multiShot),
+            Player(0, "Scout", new[] { 0, 100, 250 }, new[] { 0, 1, 2 }, 1, WeaponManager.TypeShoot.oneShot),
+            Player(1, "Hunter", new[] { 0, 200, 400 }, new[] { 2, 3, 4 }, 2, WeaponManager.TypeShoot.oneShot),
+            Player(2, "Storm", new[] { 0, 500 }, new[] { 5, 6 }, 2, WeaponManager.TypeShoot.multiShot),
         };
 
         Host.RegisterScene("menu", MenuScene.Build);
@@ -63,7 +63,7 @@ public static class Game
         Host.RegisterScene("level2", LevelScene.Build);
     }
 
-    static PlayerTank_object Player(int id, string name, int[] prices, int[] needLevel, int guns, WeaponManager.TypeSohot type)
+    static PlayerTank_object Player(int id, string name, int[] prices, int[] needLevel, int guns, WeaponManager.TypeShoot type)
     {
         TankEntity tank = new TankEntity { Name = name, Id = id, Prices = prices, NeedLevel = needLevel };
         tank.Prefabs = new GameObject[prices.Length];
@@ -79,7 +79,7 @@ public static class Game
     /// <summary>
     /// A tank prefab: body with tracks, a turret carrying the weapon, its guns and their barrels.
     /// </summary>
-    static GameObject Tank(string name, bool player, float lives, float speed, int guns, float damage, float rate, int ammo, WeaponManager.TypeSohot type)
+    static GameObject Tank(string name, bool player, float lives, float speed, int guns, float damage, float rate, int ammo, WeaponManager.TypeShoot type)
     {
         return Host.Prefab(() =>
         {
@@ -113,7 +113,7 @@ public static class Game
                 gun.Damage = damage;
                 gun.Speed = rate;
                 gun.IsRicochet = guns > 1;
-                gun.IsShards = type == WeaponManager.TypeSohot.multiShot;
+                gun.IsShards = type == WeaponManager.TypeShoot.multiShot;
                 weapon.guns.Add(gun);
                 Transform barrel = Obj("Barrel" + (i + 1), gun.transform).transform;
                 weapon.trunks.Add(new WeaponManager.trunk { MyTrunk = barrel, Force = 0.3f, TwinTrunk = new Twin.TwinObject { back = true } });

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Ballistic
 {
-	public static float BallsiticArc(Vector2 start, Vector2 target, float velocity)
+	public static float BallisticArc(Vector2 start, Vector2 target, float velocity)
 	{
 		float speedSqr = velocity * velocity;
 		float gravity = Mathf.Abs(Physics.gravity.y);

@@ -39,10 +39,10 @@ public class ChaseTank : Vehicle
 				}
 				else
 				{
-					this.this_timeZeroPos += Time.deltaTime;
-					if (this.this_timeZeroPos >= this.timeZeroPos)
+					this._timeAtZeroPos += Time.deltaTime;
+					if (this._timeAtZeroPos >= this.timeZeroPos)
 					{
-						this.this_timeZeroPos = 0f;
+						this._timeAtZeroPos = 0f;
 						this.path = null;
 					}
 				}
@@ -91,11 +91,11 @@ public class ChaseTank : Vehicle
 				// Picks the nearest visible target by squared distance; the first one wins a tie.
 				for (int j = 0; j < this.visibleTargets.Count; j++)
 				{
-					float tmp = Vector3.SqrMagnitude(this.visibleTargets[j].transform.position - base.transform.position);
-					if (tmp < minValue)
+					float sqrDistance = Vector3.SqrMagnitude(this.visibleTargets[j].transform.position - base.transform.position);
+					if (sqrDistance < minValue)
 					{
 						minID = j;
-						minValue = tmp;
+						minValue = sqrDistance;
 					}
 				}
 				this._target = this.visibleTargets[minID].transform;
@@ -195,8 +195,8 @@ public class ChaseTank : Vehicle
 			{
 				Vector3 localEulerAngles = this.TurretObject.transform.localEulerAngles;
 				// The idle turret swings within ±30° at up to 30°/s.
-				float num = Mathf.Sin(Time.time) * 30f;
-				localEulerAngles.y = Mathf.MoveTowardsAngle(localEulerAngles.y, num, 30f * Time.deltaTime);
+				float swingAngle = Mathf.Sin(Time.time) * 30f;
+				localEulerAngles.y = Mathf.MoveTowardsAngle(localEulerAngles.y, swingAngle, 30f * Time.deltaTime);
 				this.TurretObject.transform.localEulerAngles = localEulerAngles;
 			}
 			break;

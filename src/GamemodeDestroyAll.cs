@@ -28,8 +28,8 @@ public class GamemodeDestroyAll
     {
         if (!IsTarget(isTurret))
             return;
-        GamemodeManager.DestroingObject++;
-        if (GamemodeManager.DestroingObject == GamemodeManager.DestroingObjectsCount)
+        GamemodeManager.DestroyingObject++;
+        if (GamemodeManager.DestroyingObject == GamemodeManager.DestroyingObjectsCount)
             ((GamemodeManager)GamemodeManagerBase.Singleton).Win();
     }
 

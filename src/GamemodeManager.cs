@@ -8,8 +8,8 @@ public class GamemodeManager : GamemodeManagerBase
     public static GamemodeDestroyAll CurrentGamemode;
     public static PlayerController Player;
     public static float PlayersLifeMax;
-    public static int DestroingObjectsCount;
-    public static int DestroingObject;
+    public static int DestroyingObjectsCount;
+    public static int DestroyingObject;
 
     public Transform PlayerSpawn;
     public WinMenu WinMenu;
@@ -27,8 +27,8 @@ public class GamemodeManager : GamemodeManagerBase
         // Set after the tank's Awake, so its WeaponManager.Start builds the ammo view.
         Player.Weapon.isPlayer = true;
         PlayersLifeMax = Player.Lives;
-        DestroingObject = 0;
-        DestroingObjectsCount = CurrentGamemode.CountTargets();
+        DestroyingObject = 0;
+        DestroyingObjectsCount = CurrentGamemode.CountTargets();
     }
 
     void Start()

@@ -20,7 +20,7 @@ public class InputManager : MonoBehaviour
     void Update()
     {
         PlayerController player = GamemodeManager.Player;
-        if (!player || player.Weapon.typeShoot != WeaponManager.TypeSohot.oneShot)
+        if (!player || player.Weapon.typeShoot != WeaponManager.TypeShoot.oneShot)
             return;
         foreach (Touch touch in Input.touches)
         {

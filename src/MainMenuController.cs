@@ -15,7 +15,7 @@ public class MainMenuController : MonoBehaviour
     /// <summary>
     /// Raised with false while the language window is open, so camera dragging is switched off.
     /// </summary>
-    public delegate void InputActiveDelegate(bool activ);
+    public delegate void InputActiveDelegate(bool active);
     public InputActiveDelegate InputActive;
     public ScreenManager ScreenManager;
     public ShopWindow ShoppingWindow;
@@ -53,19 +53,19 @@ public class MainMenuController : MonoBehaviour
 
     }
 
-    TankEntity subsctibedTo;
+    TankEntity subscribedTo;
     /// <summary>
     /// Keeps exactly one tank marked Active: the previous one is cleared and unsubscribed before
     /// the new one is hooked.
     /// </summary>
     public void SelectedTankChanged(TankEntity te)
     {
-        if (subsctibedTo != null)
+        if (subscribedTo != null)
         {
-            subsctibedTo.OnChanged -= SelectedTankDataChanged;
+            subscribedTo.OnChanged -= SelectedTankDataChanged;
 
             // Setting unselected
-            subsctibedTo.Active = false;
+            subscribedTo.Active = false;
         }
 
         te.OnChanged += SelectedTankDataChanged;
@@ -73,7 +73,7 @@ public class MainMenuController : MonoBehaviour
         // Active
         te.Active = true;
 
-        subsctibedTo = te;
+        subscribedTo = te;
     }
 
     public void SelectedTankDataChanged()
@@ -88,9 +88,9 @@ public class MainMenuController : MonoBehaviour
     {
         GameManager.OnSelectedTankChanged -= SelectedTankChanged;
 
-        if (subsctibedTo != null )
+        if (subscribedTo != null )
         {
-            subsctibedTo.OnChanged -= SelectedTankDataChanged;
+            subscribedTo.OnChanged -= SelectedTankDataChanged;
         }
     }
 

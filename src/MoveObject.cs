@@ -33,7 +33,7 @@ public class MoveObject : AIPath {
 	public float newPathTime = 10;
 
 
-	public void Complite(Path p)
+	public void Complete(Path p)
 	{
 	}
 	public void OnEnable(){
@@ -55,10 +55,10 @@ public class MoveObject : AIPath {
 	{
 		MeshRenderer[] rends = this.GetComponentsInChildren<MeshRenderer> ();
 		foreach (MeshRenderer rend in rends) {
-			foreach (Material mateial in rend.materials) {
+			foreach (Material material in rend.materials) {
 				// Only materials whose name contains "truck" get the scrolling track offset.
-				if (mateial != null && mateial.name.Contains("truck"))
-					TruckRenderers.Add (mateial);
+				if (material != null && material.name.Contains("truck"))
+					TruckRenderers.Add (material);
 			}
 		}
 	}
@@ -67,19 +67,19 @@ public class MoveObject : AIPath {
 		start = true;
 	}
 
-	bool getingPath;
+	bool gettingPath;
 	/// <summary>
 	/// Builds a fresh path from the current position to the end of the given path, so the truck
 	/// always starts from where it stands.
 	/// </summary>
 	public void GetNextPath(Path path){
-		getingPath = false;
+		gettingPath = false;
 
 		nextPath = ABPath.Construct (transform.position, (Vector3)path.path[path.path.Count - 1].position);
 
 		seeker.StartPath (nextPath);
 	}
-	protected void MoveEffect(float foce){
+	protected void MoveEffect(float force){
 		if (TruckRenderers == null)
 			return;
 		foreach (Material mat in TruckRenderers) {
@@ -87,7 +87,7 @@ public class MoveObject : AIPath {
 			// Wraps the offset back by 10 so the value stays small while scrolling forever.
 			if (uv.y > 10)
 				uv.y -= 10;
-			uv.y += foce * TruckSpeedModifier * Time.fixedDeltaTime;
+			uv.y += force * TruckSpeedModifier * Time.fixedDeltaTime;
 			mat.mainTextureOffset = uv;
 		}
 	}
@@ -95,9 +95,9 @@ public class MoveObject : AIPath {
 		if (!start)
 			return;
 		// A new path is requested when there is none, when one was asked for, or after newPathTime
-		// seconds; getingPath stops duplicate requests until GetNextPath runs.
-		if ((nextPath == null || GetNewPath || time > newPathTime) && !getingPath) {
-			getingPath = true;
+		// seconds; gettingPath stops duplicate requests until GetNextPath runs.
+		if ((nextPath == null || GetNewPath || time > newPathTime) && !gettingPath) {
+			gettingPath = true;
 			GetNewPath = false;
 			time = 0;
 			parant.NeedNewPath ();

@@ -97,12 +97,12 @@ public class ScreenManager : MonoBehaviour
 
 		// De-activate the Open state
 		m_Open.SetBool(m_OpenParameterId, false);
-		StartCoroutine(DisablePanelDeleyed(m_Open));
+		StartCoroutine(DisablePanelDelayed(m_Open));
 
 		m_Open = null;
 	}
 
-	IEnumerator DisablePanelDeleyed(Animator anim)
+	IEnumerator DisablePanelDelayed(Animator anim)
 	{
 		bool closedStateReached = false;
 		bool wantToClose = true;

@@ -42,9 +42,9 @@ public class SelectLevelWindow : MonoBehaviour {
     public void Init()
     {
         CreateGrounds();
-        var MoveObjects = FindObjectsOfType<MoveObject>();
+        var moveObjects = FindObjectsOfType<MoveObject>();
 
-        foreach (var e in MoveObjects)
+        foreach (var e in moveObjects)
         {
             e.Setup();
         }
@@ -151,8 +151,8 @@ public class SelectLevelWindow : MonoBehaviour {
         matAll[5] = matOp[2];
         matAll[6] = matOp[0];
 
-        MeshRenderer mr_left = go.transform.GetChild(0).GetComponent<MeshRenderer>();
-        mr_left.materials = matAll;
+        MeshRenderer mr = go.transform.GetChild(0).GetComponent<MeshRenderer>();
+        mr.materials = matAll;
     }
 
     void CreateDarkZone()

@@ -60,13 +60,13 @@ public class SelectTankWindow : MonoBehaviour
         {
             wpManager.GetStateGuns();
         }
-        WeaponManager.TypeSohot shootType = wpManager.typeShoot;
+        WeaponManager.TypeShoot shootType = wpManager.typeShoot;
         WeaponManager.Stats state = wpManager.StateGuns;
-        Vehicle vice = tankCopy.GetComponent<Vehicle>();
+        Vehicle vehicle = tankCopy.GetComponent<Vehicle>();
         SelectedTankInfoPanel.SetGunTypeData(shootType, state.isRicochet, state.isShards);
-        SelectedTankInfoPanel.SetTankParams(vice.Lives,
+        SelectedTankInfoPanel.SetTankParams(vehicle.Lives,
             state.damage,
-            vice.speed,
+            vehicle.speed,
             wpManager.AmmoMax,
             state.speed
             );

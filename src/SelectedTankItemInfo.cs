@@ -24,14 +24,14 @@ public class SelectedTankItemInfo : MonoBehaviour
     {
 
     }
-    public void SetGunTypeData(WeaponManager.TypeSohot shootType, bool isRicochet, bool isShards)
+    public void SetGunTypeData(WeaponManager.TypeShoot shootType, bool isRicochet, bool isShards)
     {
         switch (shootType)
         {
-            case WeaponManager.TypeSohot.multiShot:
+            case WeaponManager.TypeShoot.multiShot:
                 typeShootImg.sprite = multiShoot;
                 break;
-            case WeaponManager.TypeSohot.oneShot:
+            case WeaponManager.TypeShoot.oneShot:
                 typeShootImg.sprite = oneShoot;
                 break;
             default: break;

@@ -25,7 +25,7 @@ public class Vehicle : AIPath, IKillable, IRespawnable
     protected Vector3 oldDir = Vector3.zero;
     public float TruckSpeedModifier = 1f;
     public float deltaPos = 0f;
-    protected float this_timeZeroPos;
+    protected float _timeAtZeroPos;
     protected float _acceleration;
     public float ForceAcceleration = 0f;
     public float ForceBraking = 0f;
@@ -121,21 +121,21 @@ public class Vehicle : AIPath, IKillable, IRespawnable
             return;
         }
 
-        Vector3 DIRECTION = CalculateVelocity(GetFeetPosition());
+        Vector3 direction = CalculateVelocity(GetFeetPosition());
         _acceleration = 1;
 
         if (effector.OnEffectUse)
         {
-            DIRECTION = AddEffectPhisics(DIRECTION);
+            direction = AddEffectPhysics(direction);
         }
 
-        oldDir = DIRECTION;
+        oldDir = direction;
         RotateTowards(targetDirection);
-        MoveEffect(DIRECTION);
-        rigid.AddForce(DIRECTION);
+        MoveEffect(direction);
+        rigid.AddForce(direction);
     }
 
-    protected void MoveEffect(Vector3 foce)
+    protected void MoveEffect(Vector3 force)
     {
         foreach (var item in TruckRenderers)
         {
@@ -146,7 +146,7 @@ public class Vehicle : AIPath, IKillable, IRespawnable
             {
                 offset.y -= 10;
             }
-            offset.y += foce.magnitude * TruckSpeedModifier * Time.fixedDeltaTime;
+            offset.y += force.magnitude * TruckSpeedModifier * Time.fixedDeltaTime;
             item.material.mainTextureOffset = offset;
         }
     }
@@ -162,7 +162,7 @@ public class Vehicle : AIPath, IKillable, IRespawnable
         MoveUpdate();
     }
 
-    protected Vector3 AddEffectPhisics(Vector3 dir)
+    protected Vector3 AddEffectPhysics(Vector3 dir)
     {
         // A Friction above 1 smooths turning. For example, Friction 4 with a 0.02 s step moves
         // only 0.005 of the way from the old direction to the new one. A Friction of 1 or less

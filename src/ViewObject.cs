@@ -109,8 +109,8 @@ public class ViewObject : MonoBehaviour
             // deferred to the end of the frame, so childCount stays fixed during the loop.
             for (int i = 1; i < rt.childCount + 1; i++)
             {
-                Transform chillid = rt.GetChild(i - 1);
-                Destroy(chillid.gameObject);
+                Transform child = rt.GetChild(i - 1);
+                Destroy(child.gameObject);
             }
             images.Clear();
         }

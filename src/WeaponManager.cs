@@ -11,10 +11,10 @@ public class WeaponManager : MonoBehaviour
     /// <summary>
     /// oneShot fires whenever Click is set. multiShot needs a touch that raycasts onto something.
     /// </summary>
-    public enum TypeSohot { oneShot, multiShot }
+    public enum TypeShoot { oneShot, multiShot }
 
-    private Vehicle parant;
-    public TypeSohot typeShoot = TypeSohot.oneShot;
+    private Vehicle vehicle;
+    public TypeShoot typeShoot = TypeShoot.oneShot;
     public bool Click = false;
 
     public Stats StateGuns;
@@ -125,7 +125,7 @@ public class WeaponManager : MonoBehaviour
     {
         Ammo = AmmoMax;
         GetStateGuns();
-        parant = GetComponentInParent<Vehicle>();
+        vehicle = GetComponentInParent<Vehicle>();
         if (isPlayer)
         {
             var ammoView = InputManager.i.ammoView;
@@ -182,7 +182,7 @@ public class WeaponManager : MonoBehaviour
         if (Ammo <= 0)
             StartCoroutine(ReloadingTimeStart());
 
-        if (typeShoot == TypeSohot.oneShot)
+        if (typeShoot == TypeShoot.oneShot)
         {
             Click = false;
             return true;
@@ -236,7 +236,7 @@ public class WeaponManager : MonoBehaviour
     {
         // Read before firing, so that a touch's first frame, the only one where it has Began, can
         // start the fire.
-        if (typeShoot == TypeSohot.multiShot)
+        if (typeShoot == TypeShoot.multiShot)
             OnClick();
 
         if (trunks.Count != 0)

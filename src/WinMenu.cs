@@ -177,8 +177,8 @@ public class WinMenu : MenuWindow
 
         // No targets counts as a full score, and the ratio is capped at 1. For example, 3 of 4
         // destroyed gives floor(33 * 0.75) = 24.
-        float percent = GamemodeManager.DestroingObjectsCount == 0 ? 1f
-            : (float)(GamemodeManager.DestroingObject) / (float)(GamemodeManager.DestroingObjectsCount);
+        float percent = GamemodeManager.DestroyingObjectsCount == 0 ? 1f
+            : (float)(GamemodeManager.DestroyingObject) / (float)(GamemodeManager.DestroyingObjectsCount);
         FixedPercent(ref percent);
         resultMoney = Mathf.FloorToInt(maxMoney * percent);
         ratingBelts[1].ShowScore(percent, resultMoney);

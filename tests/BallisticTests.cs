@@ -15,8 +15,8 @@ public class BallisticTests
         Assert.Equal(10, Ballistic.BallisticDistanceByTime(60, 10, 2), 3);
 
         Assert.Equal(14.6867, Ballistic.BallisticArc2(5, 10), 3);
-        Assert.Equal(50.5934, Ballistic.BallsiticArc(Vector2.zero, new Vector2(10, 0), 10), 3);
+        Assert.Equal(50.5934, Ballistic.BallisticArc(Vector2.zero, new Vector2(10, 0), 10), 3);
         Assert.True(float.IsNaN(Ballistic.BallisticArc2(20, 10)));
-        Assert.True(float.IsNaN(Ballistic.BallsiticArc(Vector2.zero, new Vector2(20, 0), 10)));
+        Assert.True(float.IsNaN(Ballistic.BallisticArc(Vector2.zero, new Vector2(20, 0), 10)));
     }
 }

@@ -38,13 +38,13 @@ public class BattleTests
         Assert.Equal(0, InputManager.i.ammoView.transform.childCount);
         Assert.Equal(6f, GamemodeManager.PlayersLifeMax);
         Assert.IsNotType<GamemodeDestroyBase>(GamemodeManager.CurrentGamemode);
-        Assert.Equal(3, GamemodeManager.DestroingObjectsCount);
+        Assert.Equal(3, GamemodeManager.DestroyingObjectsCount);
         Assert.True(Play.Find("DestroyAllEnemies").activeSelf);
         Assert.False(Play.Find("DestroyBaseEnemies").activeSelf);
 
         Level(2);
         Assert.IsType<GamemodeDestroyBase>(GamemodeManager.CurrentGamemode);
-        Assert.Equal(2, GamemodeManager.DestroingObjectsCount);
+        Assert.Equal(2, GamemodeManager.DestroyingObjectsCount);
         Assert.False(Play.Find("DestroyAllEnemies").activeSelf);
         ChaseTank tank = Play.Get<ChaseTank>("BaseTank1");
         Assert.Equal(ChaseTankState.SpawningFromBase, tank._state);
@@ -148,7 +148,7 @@ public class BattleTests
         tank.Damage(2);
         Play.Do("wait 0.02");
         Assert.Null(Play.Find("Enemy1"));
-        Assert.Equal(1, GamemodeManager.DestroingObject);
+        Assert.Equal(1, GamemodeManager.DestroyingObject);
         Assert.NotNull(Play.Find("Explosion(Clone)"));
         Play.Do("wait 2");
         Assert.Null(Play.Find("Explosion(Clone)"));

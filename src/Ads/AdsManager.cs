@@ -44,7 +44,7 @@ namespace Ads
 		
 		public bool adsEnabled { get; private set; }
 
-		private void InitAdcahse()
+		private void InitAdcash()
 		{
 			adcash.OnAdLoaded += OnAdLoaded;
 			adcash.OnAdOpened += OnAdOpened;
@@ -94,7 +94,7 @@ namespace Ads
 				// The Android id is used on every platform; the iOS field is not read.
 				Advertisement.Initialize (unityAdsAndroid);
 				
-				InitAdcahse();
+				InitAdcash();
 			}
 			else
 			{
