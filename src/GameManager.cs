@@ -35,7 +35,7 @@ public static class GameManager
         }
     }
 
-    public static void SelectTankByName(int id)
+    public static void SelectTankById(int id)
     {
         SelectedTank = PlayerTank_all.Tank(id).Entity;
     }

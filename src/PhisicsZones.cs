@@ -10,9 +10,9 @@ public class PhisicsZones : MonoBehaviour {
 		// Only team-tagged colliders are checked, which avoids a component lookup for every other
 		// collider.
 		if (coll.tag == "red" || coll.tag == "blue") {
-		var vh = coll.transform.GetComponent<Vehicle> ();
-			if (vh != null) { 
-				coll.transform.GetComponent<Vehicle> ().OnEnterZone (this.Effect);
+		var vehicle = coll.transform.GetComponent<Vehicle> ();
+			if (vehicle != null) { 
+				vehicle.OnEnterZone (this.Effect);
 			}
 		}
 	}
@@ -20,9 +20,9 @@ public class PhisicsZones : MonoBehaviour {
 	public void OnTriggerExit(Collider coll)
 	{
 		if (coll.tag == "red" || coll.tag == "blue") {
-		var vh = coll.transform.GetComponent<Vehicle> ();
-			if (vh != null) { 
-				coll.transform.GetComponent<Vehicle> ().OnExitZone (this.Effect);
+		var vehicle = coll.transform.GetComponent<Vehicle> ();
+			if (vehicle != null) { 
+				vehicle.OnExitZone (this.Effect);
 			}
 		}
 	}

@@ -80,11 +80,11 @@ public class SelectLevelWindow : MonoBehaviour {
         // one border ground of 2.
         for (int i = 0; i < LevelsContainer.I.Zones.Count; i++)
         {
-            var zone = i * 10 + 1;
+            var firstLevel = i * 10 + 1;
 
             // A zone is locked when its first level is beyond progress+2. For example, zone 2
             // starts at level 21 and is locked below progress 19.
-            bool lockZone = zone > (GameManager.progress + 2) ? true : false;
+            bool lockZone = firstLevel > GameManager.progress + 2;
 
             if (lockZone)
             {

@@ -92,6 +92,6 @@ public class TankPanelDrawer : MonoBehaviour
     //Выбор данного танка
     void Select()
     {
-        GameManager.SelectTankByName(te.Id);
+        GameManager.SelectTankById(te.Id);
     }
 }

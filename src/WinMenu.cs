@@ -210,14 +210,14 @@ public class WinMenu : MenuWindow
         {
             ratingBelts[i].StartDecrScore(count, intervalTime);
         }
-        float _score = 0;
+        float score = 0;
         // Counts up in 10 equal floored steps, then shows the exact total. With 79, the steps of 7
         // reach 70 before 79 is shown.
         int step = Mathf.FloorToInt(_resultScore / count);
         for (int i = 0; i < count; i++)
         {
-            _score += step;
-            resultScoreText.text = _score.ToString();
+            score += step;
+            resultScoreText.text = score.ToString();
             yield return new WaitForSeconds(intervalTime);
         }
         resultScoreText.text = _resultScore.ToString();
@@ -247,14 +247,14 @@ public class WinMenu : MenuWindow
     {
         float count = 8;
         float intervalTime = 0.06f;
-        float _score = _resultScore;
+        float score = _resultScore;
         // Counts from the total toward double in 8 truncated steps. With 79 the step is 9,
         // reaching 151 before 158 is shown.
         float step = _resultScore / count;
         for (int i = 0; i < count; i++)
         {
-            _score += (int)step;
-            resultScoreText.text = _score.ToString();
+            score += (int)step;
+            resultScoreText.text = score.ToString();
             yield return new WaitForSeconds(intervalTime);
         }
 

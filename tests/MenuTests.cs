@@ -23,7 +23,7 @@ public class MenuTests
 
         // Next start: the saved money and tank, no language window.
         GameManager.SaveData.Moneys = 900;
-        GameManager.SelectTankByName(1);
+        GameManager.SelectTankById(1);
         Commands.Load("menu");
         Assert.Equal(900, GameManager.Moneys);
         Assert.Equal("900", Play.Text("MapMoney"));
