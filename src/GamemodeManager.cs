@@ -22,7 +22,7 @@ public class GamemodeManager : GamemodeManagerBase
         foreach (OptionalObject optional in FindObjectsOfType<OptionalObject>())
             optional.gameObject.SetActive(optional.Type == type);
 
-        GameObject go = Instantiate(GameManager.SelectedTank.GetPrefab(), PlayerSpawn.position, PlayerSpawn.rotation) as GameObject;
+        GameObject go = Instantiate(GameManager.SelectedTank.GetPrefab(), PlayerSpawn.position, PlayerSpawn.rotation);
         Player = go.GetComponent<PlayerController>();
         // Set after the tank's Awake, so its WeaponManager.Start builds the ammo view.
         Player.Weapon.isPlayer = true;

@@ -57,7 +57,7 @@ public class RatingBelt : MonoBehaviour {
     {
         // Score per step. 1000 over 30 steps is about 33.3, floored to 33 each time, so 10 is
         // left; the last line shows 0 anyway.
-        float step = (float)_score / count;
+        float step = _score / count;
         StartCoroutine(CorDecrScore(count, interval, step));
     }
     IEnumerator CorDecrScore(float count, float interval, float step)

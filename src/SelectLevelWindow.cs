@@ -67,7 +67,6 @@ public class SelectLevelWindow : MonoBehaviour {
     /// </summary>
     void SetupLimiters()
     {
-        int drawlerCount = LevelsContainer.CountLevelsAll + 1;
         GetComponent<SelectLevelCamera>().limiterPosX = new Vector2(drawlerOffset / 2, _groundCreatorCursor + (groundWidth / 2));
         
     }
@@ -119,7 +118,7 @@ public class SelectLevelWindow : MonoBehaviour {
     }
 
     void CreateStandardGround(int zoneN) {
-        GameObject go = Instantiate(groundStandardPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(groundStandardPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         go.transform.parent = sceneContainer.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = new Vector3(go.transform.localPosition.x, 0, 0);
@@ -129,7 +128,7 @@ public class SelectLevelWindow : MonoBehaviour {
     }
 
     void CreateBorderGround(int zoneN) {
-        GameObject go = Instantiate(groundBorderPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(groundBorderPrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         go.transform.parent = sceneContainer.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = new Vector3(go.transform.localPosition.x, 0, 0);
@@ -157,7 +156,7 @@ public class SelectLevelWindow : MonoBehaviour {
 
     void CreateDarkZone()
     {
-        GameObject go = Instantiate(darkZonePrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(darkZonePrefab, new Vector3(_groundCreatorCursor, 0, 0), Quaternion.identity);
         go.transform.parent = sceneContainer.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = new Vector3(go.transform.localPosition.x, 0, 0);
@@ -169,7 +168,7 @@ public class SelectLevelWindow : MonoBehaviour {
 
         int maxLvl = startLvl + countLvl;
         // Global level number, for example zone 1 with start 4 gives 15.
-        int currLvl = ((zoneN) * 10 + 1 + startLvl);
+        int currLvl = zoneN * 10 + 1 + startLvl;
 
         // The first level in the ground sits half a spacing in, then each level is drawlerOffset
         // further.
@@ -179,7 +178,7 @@ public class SelectLevelWindow : MonoBehaviour {
             
             Vector3 pos = new Vector3(_drawlerCreatorCursor, sceneContainer.transform.position.y, sceneContainer.transform.position.z);
 
-            GameObject go = Instantiate(levelDrawlerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(levelDrawlerPrefab, Vector3.zero, Quaternion.identity);
 			
 			go.transform.SetParent (sceneContainer.transform);
 			//Set Prefab position

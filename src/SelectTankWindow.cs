@@ -51,7 +51,7 @@ public class SelectTankWindow : MonoBehaviour
     {
         // A temporary copy of the tank's current upgrade prefab, read for stats and then
         // destroyed.
-        GameObject tankCopy = Instantiate(GameManager.SelectedTank.Prefabs[GameManager.SelectedTank.UpgradeStage]) as GameObject;
+        GameObject tankCopy = Instantiate(GameManager.SelectedTank.Prefabs[GameManager.SelectedTank.UpgradeStage]);
         // Physics and player control are off so the copy does nothing during its one frame.
         tankCopy.GetComponent<Rigidbody>().isKinematic = true;
         tankCopy.GetComponent<PlayerController>().enabled = false;
@@ -92,7 +92,7 @@ public class SelectTankWindow : MonoBehaviour
         {
 
             var te = tanksList[i];
-            var go = Instantiate(TankSelectionElementPrefab, TankSelectionScroll.panel.transform.position, TankSelectionScroll.panel.transform.rotation) as GameObject;
+            var go = Instantiate(TankSelectionElementPrefab, TankSelectionScroll.panel.transform.position, TankSelectionScroll.panel.transform.rotation);
             var rect = go.GetComponent<RectTransform>();
 
             rect.SetParent(TankSelectionScroll.panel);

@@ -14,7 +14,7 @@ public class TankThreeD : MonoBehaviour
     {
         if (_model)
             Destroy(_model);
-        _model = Instantiate(tank.GetPrefab(), Place.position, Place.rotation) as GameObject;
+        _model = Instantiate(tank.GetPrefab(), Place.position, Place.rotation);
         _model.transform.SetParent(Place);
         Camera.enabled = true;
     }

@@ -99,7 +99,7 @@ public class Vehicle : AIPath, IKillable, IRespawnable
         if (!canMove)
             return;
 
-        effector.Move = path == null ? false : true;
+        effector.Move = path != null;
         if (effector.Move)
         {
             List<Vector3> v_path = seeker.GetCurrentPath().vectorPath;
@@ -224,8 +224,8 @@ public class Vehicle : AIPath, IKillable, IRespawnable
         _isAlive = false;
         // Only the explosion is removed after 2 seconds. The vehicle object itself is not
         // destroyed here.
-        GameObject exp_instance = Instantiate(ExplosionPrefab, tr.position, tr.rotation) as GameObject;
-        exp_instance.AddComponent<DestroyByTime>().TimeToDestroy = 2.0f;
+        GameObject explosion = Instantiate(ExplosionPrefab, tr.position, tr.rotation);
+        explosion.AddComponent<DestroyByTime>().TimeToDestroy = 2.0f;
     }
     public virtual void Respawn()
     {

@@ -178,7 +178,7 @@ public class WinMenu : MenuWindow
         // No targets counts as a full score, and the ratio is capped at 1. For example, 3 of 4
         // destroyed gives floor(33 * 0.75) = 24.
         float percent = GamemodeManager.DestroyingObjectsCount == 0 ? 1f
-            : (float)(GamemodeManager.DestroyingObject) / (float)(GamemodeManager.DestroyingObjectsCount);
+            : (float)GamemodeManager.DestroyingObject / GamemodeManager.DestroyingObjectsCount;
         FixedPercent(ref percent);
         resultMoney = Mathf.FloorToInt(maxMoney * percent);
         ratingBelts[1].ShowScore(percent, resultMoney);
@@ -186,7 +186,7 @@ public class WinMenu : MenuWindow
         yield return new WaitForSeconds(interval);
 
         // Remaining lives over maximum lives. For example, 2 of 3 gives floor(33 * 0.667) = 22.
-        percent = (float)GamemodeManager.Player.Lives / (float)(GamemodeManager.PlayersLifeMax);
+        percent = (float)GamemodeManager.Player.Lives / GamemodeManager.PlayersLifeMax;
         resultMoney = Mathf.FloorToInt(maxMoney * percent);
         ratingBelts[2].ShowScore(percent, resultMoney);
         _resultScore += resultMoney;
