@@ -22,24 +22,24 @@ public class Ballistic
 		float gravity = Mathf.Abs(Physics.gravity.y);
 		float sinValue = gravity * range / (velocity * velocity);
 		// This equals asin(g·range/v²) in degrees, halved; it gives NaN when g·range exceeds v².
-		return Mathf.Atan(sinValue / Mathf.Sqrt(1f - sinValue * sinValue)) * 180f / (2f * Mathf.PI);
+		return Mathf.Atan(sinValue / Mathf.Sqrt(1f - sinValue * sinValue)) * Mathf.Rad2Deg / 2f;
 	}
 
 	public static float BallisticHeightByDistance(float angle, float velocity, float distance)
 	{
-		float horizontalSpeed = velocity * Mathf.Cos(angle * Mathf.PI / 180f);
+		float horizontalSpeed = velocity * Mathf.Cos(angle * Mathf.Deg2Rad);
 		float time = distance / horizontalSpeed;
-		return velocity * Mathf.Sin(angle * Mathf.PI / 180f) * time - 0.5f * Mathf.Abs(Physics.gravity.y) * time * time;
+		return velocity * Mathf.Sin(angle * Mathf.Deg2Rad) * time - 0.5f * Mathf.Abs(Physics.gravity.y) * time * time;
 	}
 
 	public static float BallisticHeightByTime(float angle, float velocity, float time)
 	{
-		return velocity * Mathf.Sin(angle * Mathf.PI / 180f) * time - 0.5f * Mathf.Abs(Physics.gravity.y) * time * time;
+		return velocity * Mathf.Sin(angle * Mathf.Deg2Rad) * time - 0.5f * Mathf.Abs(Physics.gravity.y) * time * time;
 	}
 
 	public static float BallisticDistanceByTime(float angle, float velocity, float time)
 	{
-		float distance = velocity * Mathf.Cos(angle * Mathf.PI / 180f);
+		float distance = velocity * Mathf.Cos(angle * Mathf.Deg2Rad);
 		distance *= time;
 		return distance;
 	}

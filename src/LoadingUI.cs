@@ -201,11 +201,11 @@ public class LoadingUI : MonoBehaviour
     /// </summary>
     private void StartClose()
     {
-        leftPanel.GetComponent<UIMoveTweener>().StartMoveToPos(new Vector2(0, 0));
+        leftPanel.GetComponent<UIMoveTweener>().StartMoveToPos(Vector2.zero);
 		leftPanel.GetComponent<UIMoveTweener> ().endMoveDelegate = null;
         leftPanel.GetComponent<UIMoveTweener>().endMoveDelegate += OnClosedAnimEnd;
 
-        rightPanel.GetComponent<UIMoveTweener>().StartMoveToPos(new Vector2(0, 0));
+        rightPanel.GetComponent<UIMoveTweener>().StartMoveToPos(Vector2.zero);
     }
 
 }
