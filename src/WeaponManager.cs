@@ -161,10 +161,10 @@ public class WeaponManager : MonoBehaviour
     {
         get
         {
-            foreach (Touch T in Input.touches)
+            foreach (Touch touch in Input.touches)
             {
-                if (T.fingerId == TouchFireId)
-                    return T.position;
+                if (touch.fingerId == TouchFireId)
+                    return touch.position;
             }
             // When the tracked finger is gone, the position returned is the screen corner.
             TouchFound = false;
@@ -203,17 +203,17 @@ public class WeaponManager : MonoBehaviour
             }
         }
 
-        foreach (Touch T in Input.touches)
+        foreach (Touch touch in Input.touches)
         {
-            if (T.phase != TouchPhase.Began)
+            if (touch.phase != TouchPhase.Began)
                 continue;
 
-            if (!InputManager.i.DeadZone.Contains(T.position))
+            if (!InputManager.i.DeadZone.Contains(touch.position))
             {
-                ray = Camera.main.ScreenPointToRay(T.position);
+                ray = Camera.main.ScreenPointToRay(touch.position);
                 if (Physics.Raycast(ray, out hit))
                 {
-                    TouchFireId = T.fingerId;
+                    TouchFireId = touch.fingerId;
                     to = hit.point;
                     TouchFound = true;
                     return true;
